@@ -423,7 +423,7 @@ namespace GaldeRex
         public void PlaySound()
         {
             SoundType st = (SoundType)cmboSound.SelectedIndex;
-            if (Player == null && st != SoundType.None)
+            if (Player == null && st != SoundType.none)
             {
                 string res = st.ToString().Replace("_", "").ToLower();
                 Player = new SoundPlayer(Properties.Resources.ResourceManager.GetStream(res));

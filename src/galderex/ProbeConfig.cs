@@ -323,13 +323,13 @@ namespace GaldeRex
 
         #region Config File IO
 
-        private void WriteNullable(BinaryWriter bw, float? f)
+        public static void WriteNullable(BinaryWriter bw, float? f)
 		{
 			bw.Write(f.HasValue);
 			if (f.HasValue) bw.Write(f.Value);
 		}
 
-		private float? ReadNullable(BinaryReader br)
+		public static float? ReadNullable(BinaryReader br)
 		{
 			if (br.ReadBoolean()) return br.ReadSingle();
 			return null;

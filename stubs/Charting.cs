@@ -91,8 +91,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
 			AxisScale scale = axis.GetScale();
 			double span = scale.Max - scale.Min, step = axis.Interval;
 			if (!(step > 0)) step = span / 10;
-			if (span / step > 20) step *= Math.Ceiling(span / step / 20);
-			float labelWidth = 0;
+			// At most 20 labels, no closer than about a label's size: widen the step by 1, 2 or 5 times a power of 10.
+			double maxLabels = Math.Max(1, Math.Min(20, Math.Floor(isX ? plot.Width / 40 : plot.Height / (Font.Height + 2))));
+			double factor = span / step / maxLabels;
+			if (factor > 1)
+			{
+				double decade = Math.Pow(10, Math.Floor(Math.Log10(factor)));
+				step *= factor <= decade ? decade : factor <= 2 * decade ? 2 * decade : factor <= 5 * decade ? 5 * decade : 10 * decade;
+			}
+			float labelWidth = 0, labelRight = float.MinValue; // widest Y label, right end of the last X label
 			for (int k = 0; span > 0 && k <= span / step + 1e-9; k++)
 			{
 				double value = scale.Min + k * step;
@@ -102,7 +109,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
 				if (isX)
 				{
 					g.DrawLine(Pens.Black, p, plot.Bottom, p, plot.Bottom + 4);
+					float width = g.MeasureString(text, Font).Width;
+					if (p - width / 2 < labelRight) continue; // would overlap the previous label
 					DrawText(g, text, Font, p, plot.Bottom + 5, StringAlignment.Center, StringAlignment.Near);
+					labelRight = p + width / 2 + 4;
 				}
 				else
 				{

@@ -726,6 +726,11 @@ namespace GaldeRex {
 					for (int wh = 0; wh < aesCount; wh++)
 						aes.Add (new AlarmEvent (br));
 				}
+				catch (NotProbeIILogFileException) {
+					MessageBox.Show (Path.GetFileName (alarmLogFilePathName) +
+					                " is not a valid Probe II alarm log file.", "Alarm Log File Error",
+					                MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 				finally {
 					fs.Close ();
 				}

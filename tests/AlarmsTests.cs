@@ -275,19 +275,11 @@ namespace GaldeRex.Tests
 			WriteForeignFile(Ui.LogPath);
 			string said = null;
 			Ui.Answer(f => { said = Ui.MessageText(f); Ui.Click(f, "OK"); });
-			try
+			using (ProbeForm pf = Ui.StartProbe(keepFiles: true))   // no config: it answers Select Sensors itself
 			{
-				using (ProbeForm pf = Ui.StartProbe(keepFiles: true))   // no config: it answers Select Sensors itself
-				{
-					Assert.Contains("GaldeRex_Alarm.log", said);
-					Assert.Empty(pf.alarmEventsPast);
-					pf.Close();
-				}
-			}
-			finally
-			{
-				// a failed start opens no dialog: drop the answers it left queued so they can't answer another test's dialogs
-				((System.Collections.Generic.Queue<Action<Form>>)typeof(Ui).GetField("answers", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+				Assert.Contains("GaldeRex_Alarm.log", said);
+				Assert.Empty(pf.alarmEventsPast);
+				pf.Close();
 			}
 			Assert.Empty(Ui.unanswered);
 		}

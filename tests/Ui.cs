@@ -34,6 +34,13 @@ namespace GaldeRex.Tests
 			answers.Enqueue(answer);
 		}
 
+		// drops what a failed test left: its queued answers and unanswered dialogs
+		public static void Reset()
+		{
+			answers.Clear();
+			unanswered.Clear();
+		}
+
 		static void Tick(object sender, EventArgs e)
 		{
 			Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));

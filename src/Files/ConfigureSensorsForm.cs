@@ -34,6 +34,7 @@ namespace GaldeRex
 
         private ProbeConfig galdeRexConfig = null;
         private ohmDataTree ohmdt = null;
+        private ListViewItemSensorComparer lvisc;
         PositionAndDisplayWidgetsDelegate PositionAndDisplayWidgets;
         private SoundPlayer Player = null;
 
@@ -112,7 +113,7 @@ namespace GaldeRex
            
             // set up the comparator for sorting and hook us in on the sorting callback chain
             //
-            ListViewItemSensorComparer lvisc = new ListViewItemSensorComparer(lvConfig);
+            lvisc = new ListViewItemSensorComparer(lvConfig);
             lvisc.AfterSort += Lvisc_AfterSort;
 
             SetArrangeRadButtonChecked();
@@ -412,12 +413,12 @@ namespace GaldeRex
 
         private void SuspendSorter()
         {
-            ((ListViewItemSensorComparer)lvConfig.ListViewItemSorter).Suspend = true;
+            lvisc.Suspend = true;
         }
 
         private void RestoreSorter()
         {
-            ((ListViewItemSensorComparer)lvConfig.ListViewItemSorter).Suspend = false;
+            lvisc.Suspend = false;
         }
 
         public void PlaySound()
@@ -789,7 +790,7 @@ namespace GaldeRex
         private void btnResetOrder_Click(object sender, EventArgs e)
         {
             RestoreSorter();
-            (lvConfig.ListViewItemSorter as ListViewItemSensorComparer).DoSort(-1);
+            lvisc.DoSort(-1);
         }
 
         private void lvConfig_ColumnClick(object sender, ColumnClickEventArgs e)

@@ -11,8 +11,20 @@ namespace GaldeRex
 		protected ListView listView;
 		public int sortCol = -1;
 		public SortOrder sortOrder = SortOrder.Ascending;
-		public bool Suspend = false;
+		private bool suspend = false;
 		public event SortEventHandler AfterSort;
+
+		// mono re-sorts on every insert, so while suspended the sorter is taken off the ListView
+		public bool Suspend
+		{
+			get { return suspend; }
+			set
+			{
+				if (suspend == value) return;
+				suspend = value;
+				listView.ListViewItemSorter = value ? null : this;
+			}
+		}
 
 		public ListViewItemTextComparer(ListView aLV)
 		{
@@ -23,7 +35,6 @@ namespace GaldeRex
 
 		private void listView_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			if (Suspend) return;
 			if (e.Column == sortCol)
 				sortOrder = sortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
 			else
@@ -49,9 +60,7 @@ namespace GaldeRex
 
 		public int Compare(object x, object y)
 		{
-			ListViewItem xItem = (ListViewItem)x, yItem = (ListViewItem)y;
-			if (Suspend) return xItem.Index - yItem.Index;
-			int result = AscendingCompare(xItem, yItem);
+			int result = AscendingCompare((ListViewItem)x, (ListViewItem)y);
 			return sortOrder == SortOrder.Descending ? -result : result;
 		}
 

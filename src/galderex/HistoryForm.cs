@@ -420,7 +420,7 @@ namespace GaldeRex
                     scaleData.yBaseMin = charts[i].ChartAreas[0].AxisY.Minimum;
                 }
                 SetZoomAxisScale(charts[i].ChartAreas[0].AxisX, r1.Left, r1.Right);
-                SetZoomAxisScale(charts[i].ChartAreas[0].AxisY, r1.Top, r1.Bottom);
+                SetZoomAxisScale(charts[i].ChartAreas[0].AxisY, r1.Bottom, r1.Top);
             }
         }
         //---------------------------------------------------------------------

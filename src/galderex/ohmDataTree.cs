@@ -52,9 +52,11 @@ namespace GaldeRex
 
 		public string Version { get { return typeof(Computer).Assembly.GetName().Version.ToString(); } }
 
+		// the history clock starts here, with each tracked sensor's value at 0 ms
 		public void StartMonitoring()
 		{
 			ellapsed.Restart();
+			RecordHistory(0);
 			timer.Start();
 		}
 
@@ -66,7 +68,12 @@ namespace GaldeRex
 		private void timer_Tick(object sender, EventArgs e)
 		{
 			UpdateHardware(computer.Hardware);
-			double ms = ellapsed.Elapsed.TotalMilliseconds;
+			RecordHistory(ellapsed.Elapsed.TotalMilliseconds);
+			UpdateSensors?.Invoke(this, EventArgs.Empty);
+		}
+
+		private void RecordHistory(double ms)
+		{
 			for (int i = 0; i < sensors.Count; i++)
 			{
 				ohmSensor s = sensors[i];
@@ -76,7 +83,6 @@ namespace GaldeRex
 				s.ellapsedTimeHistory.Add(ms);
 				s.valueHistory.Add(s.Value.Value);
 			}
-			UpdateSensors?.Invoke(this, EventArgs.Empty);
 		}
 
 		public ohmSensor SensorFromID(string id)

@@ -199,27 +199,6 @@ namespace GaldeRex
             }
         }
 
-        private static FontStyle AvailableStyle(FontFamily family, FontStyle wanted)
-        {
-            FontStyle extra = wanted & (FontStyle.Underline | FontStyle.Strikeout);
-            FontStyle basic = wanted & (FontStyle.Bold | FontStyle.Italic);
-            FontStyle[] candidates = new FontStyle[]
-            {
-                basic,
-                basic & ~FontStyle.Italic,
-                basic & ~FontStyle.Bold,
-                FontStyle.Regular,
-                FontStyle.Bold,
-                FontStyle.Italic,
-                FontStyle.Bold | FontStyle.Italic
-            };
-            foreach (FontStyle s in candidates)
-                if (family.IsStyleAvailable(s | extra)) return s | extra;
-            foreach (FontStyle s in candidates)
-                if (family.IsStyleAvailable(s)) return s;
-            return basic;
-        }
-
         private Font BuildFont()
         {
             FontFamily family;
@@ -235,8 +214,6 @@ namespace GaldeRex
             FontStyle style = FontStyle.Regular;
             if (chkBold.Checked) style |= FontStyle.Bold;
             if (chkItalic.Checked) style |= FontStyle.Italic;
-            if (selectedFont != null) style |= selectedFont.Style & (FontStyle.Underline | FontStyle.Strikeout);
-            style = AvailableStyle(family, style);
 
             return new Font(family, size, style, GraphicsUnit.Point);
         }
@@ -249,7 +226,7 @@ namespace GaldeRex
             {
                 font = BuildFont();
             }
-            catch (ArgumentException)
+            catch (ArgumentException)   // a style the family lacks: keep the font as it was
             {
                 ShowFont(selectedFont, false);
                 return;

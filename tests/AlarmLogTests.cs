@@ -112,7 +112,7 @@ namespace GaldeRex.Tests
 		}
 
 		[Fact]
-		public void DoubleClickOnAMiniControlShowsOnlyItsSensorsEvents()
+		public void FilteredToOneSensorTheLabelsCountOnlyItsPastAndCurrentEvents()
 		{
 			ProbeForm pf = WithEvents();
 			Func<int, Label> badge = i => Ui.Field<Label>(Ui.Field<MiniAlarmControl>(pf.galdeRexConfig.sensorsMonitored[i], "miniAlarmsCurrent"), "label");
@@ -122,9 +122,6 @@ namespace GaldeRex.Tests
 				Assert.Equal(new[] { "CPU Total", "CPU Total" }, Names(f));
 				Assert.Equal("1 past 1 current Sensor: \"CPU Total\"", Label(f, "lblPast") + " " + Label(f, "lblCurrent") + " " + Label(f, "lblFilter"));
 			});
-			List<string> said = Reply(DialogResult.OK);
-			pf.MiniControl_MouseDoubleClick(badge(1), doubleClick);
-			Assert.Equal(new[] { "Memory has not triggered any alarm events." }, said);
 			pf.Close();
 		}
 

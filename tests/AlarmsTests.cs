@@ -170,9 +170,11 @@ namespace GaldeRex.Tests
 				cfg.falseAlarmDelay = 0;
 				cfg.logFalseAlarms = false;
 				mem.alarmMax = -1;
+				cfg.DockType = ProbeDockType.LL;
 				Tick(pf);   // sounding at Quit: cleared
 				cfg.configIsDirty = true;
-				pf.Close();
+				Ui.Menu(pf, "quitToolStripMenuItem_Click");
+				Assert.False(Ui.Field<NotifyIcon>(pf, "notifyIcon").Visible);   // gone from the tray before the message loop ends
 			}
 			Assert.True(File.Exists(Ui.CfgPath) && File.Exists(Ui.LogPath));
 
@@ -186,6 +188,8 @@ namespace GaldeRex.Tests
 				Assert.Equal(Color.Gold.ToArgb(), mem.colorScheme.ValueBackgroundColor.ToArgb());
 				Assert.Equal(Color.Pink.ToArgb(), cpu.colorScheme.NameBackgroundColor.ToArgb());
 				Assert.Equal(WidgetsLayoutType.Vertical, cfg.wLayout);
+				Rectangle scrn = Screen.PrimaryScreen.WorkingArea;
+				Assert.Equal(new Point(scrn.Left, scrn.Bottom - pf.Height), pf.Location);   // opens at its dock
 				Assert.Equal(new Point(0, cpu.Height), mem.Location);
 				Assert.Equal(14f, cfg.Font.Size);
 				Assert.Equal(14f, mem.Font.Size);
@@ -210,9 +214,9 @@ namespace GaldeRex.Tests
 		[Fact]
 		public void AConfiguredSensorThisMachineLacksGetsACrossedOutWidgetWithErrorDetails()
 		{
-			using (ProbeForm pf = Probe("Memory"))
+			using (ProbeForm pf = Probe("CPU Total", "Memory"))
 			{
-				SensorWidget sw = Widget(pf, 0);
+				SensorWidget sw = Widget(pf, 1);
 				sw.ohms = null;
 				sw.readID = "/ram/load/9";
 				sw.readSType = OpenHardwareMonitor.Hardware.SensorType.Load;
@@ -221,25 +225,26 @@ namespace GaldeRex.Tests
 			}
 			using (ProbeForm pf = Ui.StartProbe(keepFiles: true))
 			{
-				SensorWidget sw = Widget(pf, 0);
+				SensorWidget sw = Widget(pf, 1);
 				Assert.Null(sw.ohms);
 				Assert.Equal("/ram/load/9", sw.id);
 
 				// right-click on the widget opens the menu with Error Details for it
-				Point p = new Point(sw.Left + sw.Width / 2, sw.Top + sw.Height / 2);
-				Ui.Call(pf, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, p.X, p.Y, 0));
-				Ui.Call(pf, "contextMenuStrip_Opening", pf, new CancelEventArgs());
-				Assert.Same(sw, Ui.Field<ToolStripMenuItem>(pf, "errorDetailsToolStripMenuItem").Tag);
+				Ui.RightClick(sw, sw.Width / 2, sw.Height / 2);
+				ToolStripMenuItem details = Ui.Field<ToolStripMenuItem>(pf, "errorDetailsToolStripMenuItem");
+				Assert.True(details.Visible);
+				Assert.Same(sw, details.Tag);
+				pf.ContextMenuStrip.Close();
 
 				string said = null;
 				Ui.Answer(f => { said = Ui.MessageText(f); Ui.Click(f, "No"); });
 				Ui.Menu(pf, "errorDetailsToolStripMenuItem_Click");
 				Assert.Equal("Display Name: Memory\r\nType: Load\r\nID: /ram/load/9", said);
-				Assert.Single(pf.galdeRexConfig.sensorsMonitored);
+				Assert.Equal(2, pf.galdeRexConfig.sensorsMonitored.Count);
 
 				Ui.Answer(f => Ui.Click(f, "Yes"));
 				Ui.Menu(pf, "errorDetailsToolStripMenuItem_Click");
-				Assert.Empty(pf.galdeRexConfig.sensorsMonitored);
+				Assert.Single(pf.galdeRexConfig.sensorsMonitored);
 				Assert.True(sw.IsDisposed);
 				Assert.Empty(Ui.unanswered);
 				pf.Close();

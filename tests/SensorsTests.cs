@@ -17,8 +17,6 @@ namespace GaldeRex.Tests
 	{
 		static SensorWidget[] Widgets(ProbeForm pf) { return pf.galdeRexConfig.sensorsMonitored.ToArray(); }
 
-		static MouseEventArgs Mouse(MouseButtons b, int x, int y) { return new MouseEventArgs(b, 1, x, y, 0); }
-
 		[Fact]
 		public void FirstStartOpensSelectSensorsAndShowsTheNotice()
 		{
@@ -193,9 +191,7 @@ namespace GaldeRex.Tests
 				Assert.Equal(new Size(4 * w, 3 * h), pf.Size);
 
 				// drag the second widget below the first; it snaps to the grid
-				Ui.Call(w1, "OnMouseDown", Mouse(MouseButtons.Left, 5, 5));
-				Ui.Call(w1, "OnMouseMove", Mouse(MouseButtons.Left, 5 - w + 7, 5 + h + 4));
-				Ui.Call(w1, "OnMouseUp", Mouse(MouseButtons.Left, 5 - w + 7, 5 + h + 4));
+				Ui.Drag(w1, 5, 5, 5 - w + 7, 5 + h + 4);
 				Assert.Equal(new Point(0, h), w1.Location);
 				Ui.Menu(pf, "finishPositioningToolStripMenuItem_Click");
 				Assert.Equal(WidgetsLayoutType.Manual, pf.galdeRexConfig.wLayout);
@@ -217,15 +213,11 @@ namespace GaldeRex.Tests
 		{
 			using (ProbeForm pf = Ui.StartProbe())
 			{
-				Ui.SelectSensors(pf, "CPU Total");
+				Ui.SelectSensors(pf, "CPU Total", "Memory");
 				pf.galdeRexConfig.DockType = ProbeDockType.UL;
 				Point docked = pf.Location;
-				Action<int, int> drag = (dx, dy) =>
-				{
-					Ui.Call(pf, "OnMouseDown", Mouse(MouseButtons.Left, 10, 10));
-					Ui.Call(pf, "OnMouseMove", Mouse(MouseButtons.Left, 10 + dx, 10 + dy));
-					Ui.Call(pf, "OnMouseUp", Mouse(MouseButtons.Left, 10 + dx, 10 + dy));
-				};
+				// the window is dragged by a widget: the widget hands the mouse on to the window
+				Action<int, int> drag = (dx, dy) => Ui.Drag(Widgets(pf)[1], 10, 10, 10 + dx, 10 + dy);
 
 				drag(3, 2);   // a small slip snaps back without asking
 				Assert.Equal(docked, pf.Location);

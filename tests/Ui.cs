@@ -92,6 +92,26 @@ namespace GaldeRex.Tests
 				args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
 		}
 
+		// mouse messages as the window system hands them to a control, at client points
+		public static void Drag(Control c, int x, int y, int toX, int toY)
+		{
+			Send(c, 0x0201, 1, x, y);	// WM_LBUTTONDOWN
+			Send(c, 0x0200, 1, toX, toY);	// WM_MOUSEMOVE
+			Send(c, 0x0202, 0, toX, toY);	// WM_LBUTTONUP
+		}
+
+		public static void RightClick(Control c, int x, int y)
+		{
+			Send(c, 0x0204, 2, x, y);	// WM_RBUTTONDOWN
+			Send(c, 0x0205, 0, x, y);	// WM_RBUTTONUP
+		}
+
+		static void Send(Control c, int msg, int keys, int x, int y)
+		{
+			Message m = Message.Create(c.Handle, msg, (IntPtr)keys, (IntPtr)((y << 16) | (x & 0xFFFF)));
+			c.WindowTarget.OnMessage(ref m);
+		}
+
 		// a menu item's Click handler, as the user's click runs it
 		public static void Menu(object form, string handler)
 		{

@@ -157,6 +157,8 @@ namespace GaldeRex {
 				selectSensorsToolStripMenuItem_Click (null, null);
 			else
 				PositionAndDisplayWidgets ();
+			if (galdeRexConfig.DockType != ProbeDockType.None)
+				StartPosition = FormStartPosition.Manual;	// mono centres a CenterScreen form after OnLoad
 
 			ohmdt.StartMonitoring ();
 		}
@@ -196,6 +198,7 @@ namespace GaldeRex {
 
 			galdeRexConfig.AppIsClosing ();
 			WriteSettingsAndAlarmEventsToFiles ();
+			notifyIcon.Visible = false;	// mono: remove the tray icon while the message loop still runs
 		}
 
 		protected override void OnMouseDown (MouseEventArgs e) {

@@ -110,9 +110,19 @@ namespace GaldeRex
         {
             const int HTTRANSPARENT = (-1);
             const int WM_NCHITTEST = 0x0084;
+            const int WM_MOUSEMOVE = 0x0200;
+            const int WM_MBUTTONDBLCLK = 0x0209;
 
             if ((m.Msg == WM_NCHITTEST) && mousePassThrough)
                 m.Result = (IntPtr)HTTRANSPARENT;
+            else if ((m.Msg >= WM_MOUSEMOVE) && (m.Msg <= WM_MBUTTONDBLCLK) && mousePassThrough)
+            {
+                // mono ignores HTTRANSPARENT: hand the mouse message on to the parent, in its client coordinates
+                Point p = new Point(m.LParam.ToInt32());
+                m.HWnd = Parent.Handle;
+                m.LParam = (IntPtr)(((p.Y + Top) << 16) | ((p.X + Left) & 0xFFFF));
+                Parent.WindowTarget.OnMessage(ref m);
+            }
             else
                 base.WndProc(ref m);
         }

@@ -201,6 +201,30 @@ namespace GaldeRex.Tests
 		}
 
 		[Fact]
+		public void ReopenedOnSortedWidgetsItsRowsFollowTheWidgetsAndMinMaxReachesTheSelectedRowsSensor()
+		{
+			Run(pf =>
+			{
+				Configure(pf, "OK", f =>
+				{
+					ListView lv = F<ListView>(f, "lvConfig");
+					Ui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+					Ui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+				});
+				Assert.Equal("Used Memory,Memory,CPU Total,CPU Core #1", Shown(pf));
+				Configure(pf, "OK", f =>
+				{
+					Assert.Equal("Used Memory,Memory,CPU Total,CPU Core #1", Rows(f));
+					Select(f, 0);
+					F<TextBox>(f, "txtMax").Text = "1000";
+					Ui.Click(f, "Set Min / Max");
+				});
+				Assert.Equal(1000f, W(pf, "Used Memory").alarmMax);
+				Assert.Null(W(pf, "Memory").alarmMax);
+			});
+		}
+
+		[Fact]
 		public void SoundListAndItsTestButton()
 		{
 			Run(pf =>

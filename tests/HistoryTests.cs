@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using GaldeRex;
+using OpenHardwareMonitor.Hardware;
 using Xunit;
 
 namespace GaldeRex.Tests
@@ -111,6 +112,32 @@ namespace GaldeRex.Tests
 			});
 			Assert.True(pf.galdeRexConfig.sensorsMonitored[1].isTrackingHistory);
 			Assert.True(pf.galdeRexConfig.configIsDirty);
+			pf.Close();
+		}
+
+		[Fact]
+		public void ChangingTheTrackedSensorsWithAMonitoredSensorThisMachineLacksKeepsMonitoring()
+		{
+			ProbeForm pf = Probe("CPU Total", "CPU Core #1", "Used Memory");
+			SensorWidget lacking = pf.galdeRexConfig.sensorsMonitored[1];
+			lacking.ohms = null;
+			lacking.readID = "/cpu/0/load/9";
+			lacking.readSType = SensorType.Load;
+			pf.galdeRexConfig.configIsDirty = true;
+			pf.Close();
+
+			pf = Ui.StartProbe(true);
+			Assert.Null(pf.galdeRexConfig.sensorsMonitored[1].ohms);
+			History(pf, hf =>
+			{
+				Track(hf, "CPU Total", "Used Memory");
+				Tick(pf);
+				Chart[] charts = Charts(hf);
+				Assert.Equal(new[] { "Load", "Data" }, charts.Select(c => Ui.Field<string>(c.Titles[0], "Text")));
+				Assert.Equal("CPU Total", Ui.Field<string>(charts[0].Series.Single(), "Name"));
+				Assert.True(pf.ohmdt.timer.Enabled);
+			});
+			Assert.Null(pf.galdeRexConfig.sensorsMonitored[1].ohms);
 			pf.Close();
 		}
 

@@ -668,6 +668,7 @@ namespace GaldeRex
                     for (int i = 0; i < itemChecked.Length; i++)
                     {
                         probeConfig.sensorsMonitored[i].isTrackingHistory = false;
+                        if (probeConfig.sensorsMonitored[i].ohms == null) continue;
                         probeConfig.sensorsMonitored[i].ohms.ellapsedTimeHistory = null;
                         probeConfig.sensorsMonitored[i].ohms.valueHistory = null;
                     }

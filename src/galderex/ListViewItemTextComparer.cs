@@ -29,7 +29,8 @@ namespace GaldeRex
 		public ListViewItemTextComparer(ListView aLV)
 		{
 			listView = aLV;
-			listView.ListViewItemSorter = this;
+			// a list filled before its comparer keeps its order: its sorter waits, suspended, until a sort is asked for
+			if (listView.Items.Count == 0) listView.ListViewItemSorter = this; else suspend = true;
 			listView.ColumnClick += listView_ColumnClick;
 		}
 

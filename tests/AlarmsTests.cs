@@ -115,6 +115,30 @@ namespace GaldeRex.Tests
 		}
 
 		[Fact]
+		public void ASoundingAlarmGoesOnThroughACancelledConfigureAndIsClearedAtQuit()
+		{
+			using (ProbeForm pf = Probe("Memory"))
+			{
+				pf.galdeRexConfig.falseAlarmDelay = 0;
+				Widget(pf, 0).alarmMax = -1;
+				pf.galdeRexConfig.configIsDirty = true;
+				Tick(pf);
+				AlarmEvent ae = Widget(pf, 0).alarmEvent;
+
+				Ui.Answer(f => Ui.Click(f, "Cancel"));
+				Ui.Menu(pf, "configureToolStripMenuItem_Click");
+				Assert.Same(ae, Widget(pf, 0).alarmEvent);
+				Tick(pf);
+				Assert.Equal(new[] { ae }, pf.alarmEventsCurrent);
+
+				pf.Close();
+				Assert.Equal(AlarmStatus.Silent, ae.alarmStatus);
+				Assert.True(File.Exists(Ui.CfgPath) && File.Exists(Ui.LogPath));
+			}
+			Assert.Empty(Ui.unanswered);
+		}
+
+		[Fact]
 		public void DoubleClickingAMiniControlOpensTheSensorsAlarmLog()
 		{
 			using (ProbeForm pf = Probe("CPU Total", "Memory"))

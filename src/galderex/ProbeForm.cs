@@ -516,8 +516,12 @@ namespace GaldeRex {
 						ncp++;
 				int ncc = 0;
 				for (int wa = 0; wa < alarmEventsCurrent.Count; wa++)
-					if (alarmEventsCurrent [wa].id == w.id)
+					if (alarmEventsCurrent [wa].id == w.id) {
 						ncc++;
+						// a widget read back from the settings (Cancel) carries on its sensor's running event
+						if (alarmEventsCurrent [wa].clearedDT == null)
+							w.alarmEvent = alarmEventsCurrent [wa];
+					}
 
 				w.numAlarmEventsPast = ncp;
 				w.numAlarmEventsCurrent = ncc;

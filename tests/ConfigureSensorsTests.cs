@@ -225,6 +225,27 @@ namespace GaldeRex.Tests
 		}
 
 		[Fact]
+		public void AfterAColumnSortMinMaxReachesTheSelectedRowsOwnSensor()
+		{
+			Run(pf =>
+			{
+				Configure(pf, "OK", f =>
+				{
+					W(pf, "Used Memory").alarmMax = 50;
+					Select(f, 3);
+					Ui.Call(F<ListView>(f, "lvConfig"), "OnColumnClick", new ColumnClickEventArgs(2));   // Data < Load: Used Memory goes first
+					Assert.Equal("Used Memory", Rows(f).Split(',')[0]);
+					F<TextBox>(f, "txtMin").Text = "5";
+					Ui.Click(f, "Set Min / Max");
+				});
+				Assert.Equal(5f, W(pf, "Used Memory").alarmMin);
+				Assert.Equal(50f, W(pf, "Used Memory").alarmMax);
+				Assert.All(pf.galdeRexConfig.sensorsMonitored.Where(w => w.sName != "Used Memory"), w => Assert.Null(w.alarmMin ?? w.alarmMax));
+				W(pf, "Used Memory").alarmMin = W(pf, "Used Memory").alarmMax = null;
+			});
+		}
+
+		[Fact]
 		public void SoundListAndItsTestButton()
 		{
 			Run(pf =>

@@ -293,6 +293,7 @@ namespace GaldeRex
         {
             for (int i = 0; i < galdeRexConfig.sensorsMonitored.Count; i++)
                 galdeRexConfig.sensorsMonitored[i] = lvConfig.Items[i].Tag as SensorWidget;
+            lvConfig_SelectedIndexChanged(lvConfig, EventArgs.Empty);
             PositionAndDisplayWidgets();
         }
 

@@ -149,6 +149,27 @@ namespace GaldeRex.Tests
 		}
 
 		[Fact]
+		public void TheTextComparerKeepsAListsOrderUntilAColumnIsClickedThenSortsByIt()
+		{
+			using (Form form = new Form())
+			{
+				ListView empty = new ListView { Parent = form }, filled = new ListView { Parent = form };
+				form.Show();
+				Action<ListView> fill = lv => { foreach (string s in new[] { "b", "c", "a" }) lv.Items.Add(s); };
+				fill(filled);
+				new ListViewItemTextComparer(filled);
+				new ListViewItemTextComparer(empty);
+				fill(empty);
+				foreach (ListView lv in new[] { empty, filled })
+				{
+					Assert.Equal("b c a", string.Join(" ", lv.Items.Cast<ListViewItem>().Select(i => i.Text)));
+					Ui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+					Assert.Equal("a b c", string.Join(" ", lv.Items.Cast<ListViewItem>().Select(i => i.Text)));
+				}
+			}
+		}
+
+		[Fact]
 		public void ExportSelectedWritesOneTabSeparatedColumnGroupPerEvent()
 		{
 			ProbeForm pf = Ui.StartProbe();

@@ -135,7 +135,7 @@ namespace GaldeRex.Tests
 					Assert.Equal("CPU Total", W(pf, "CPU Total").DisplayName);
 					Reply(texts, DialogResult.OK);
 					Ui.Call(lv, "OnAfterLabelEdit", e = new LabelEditEventArgs(0, " Memory "));
-					Assert.False(e.CancelEdit);
+					Assert.True(e.CancelEdit);   // the list keeps the trimmed name, not the label as typed
 					Assert.Equal("Memory", lv.Items[0].Text);
 				});
 				Assert.Equal("A blank Display Name is not acceptable.", texts[0]);

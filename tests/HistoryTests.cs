@@ -84,6 +84,7 @@ namespace GaldeRex.Tests
 				Ui.Click(hf, "Ok");
 			});
 			Assert.True(pf.galdeRexConfig.configIsDirty);
+			Assert.DoesNotContain(Ui.Field<EventHandler>(pf.ohmdt, "UpdateSensors").GetInvocationList(), d => d.Target is HistoryForm);   // the closed window takes no more ticks
 			pf.Close();
 
 			pf = Ui.StartProbe(true);

@@ -117,6 +117,7 @@ namespace GaldeRex
             lvisc.AfterSort += Lvisc_AfterSort;
 
             SetArrangeRadButtonChecked();
+            lblColsRows.Text = radVert.Checked ? "Columns" : "Rows";
 
             txtColsRows.Text = galdeRexConfig.ColsRows.ToString();
 
@@ -636,6 +637,7 @@ namespace GaldeRex
                 galdeRexConfig.sensorsMonitored[selIndexConfig].DisplayName = s;
                 if (s != e.Label) 
                     lvConfig.Items[selIndexConfig].Text = s;
+                e.CancelEdit = s != e.Label;    // else the list takes the untrimmed label after this handler
 
                 PositionAndDisplayWidgets();
             }
@@ -1141,6 +1143,7 @@ namespace GaldeRex
             {
                 components.Dispose();
             }
+            if (disposing) { selectionPen.Dispose(); dropPen.Dispose(); }
             base.Dispose(disposing);
         }
 

@@ -197,6 +197,7 @@ namespace GaldeRex
                 }
             }
             this.ResumeLayout();
+            ohmdt.UpdateSensors -= Ohmdt_UpdateSensors;
             ohmdt.UpdateSensors += Ohmdt_UpdateSensors;
         }
         //---------------------------------------------------------------------
@@ -388,8 +389,9 @@ namespace GaldeRex
             for (int i = 0; i < charts.Length; i++)
             {
                 Rectangle r1 = charts[i].RectangleToClient(tRect);
-                GDI32.DrawXORRectangle(charts[i].CreateGraphics(), pen, r1);
+                using (Graphics g = charts[i].CreateGraphics()) GDI32.DrawXORRectangle(g, pen, r1);
             }
+            pen.Dispose();
         }
         //---------------------------------------------------------------------
         // Zoom selection rectangle.

@@ -55,6 +55,7 @@ namespace GaldeRex
 
 		private void Sort(ColumnClickEventArgs e)
 		{
+			Suspend = false;
 			listView.Sort();
 			AfterSort?.Invoke(this, e);
 		}
@@ -67,6 +68,7 @@ namespace GaldeRex
 
 		protected virtual int AscendingCompare(ListViewItem xItem, ListViewItem yItem)
 		{
+			if (sortCol < 0) return 0;	// no column asked for yet: the order stays
 			return string.Compare(xItem.SubItems[sortCol].Text, yItem.SubItems[sortCol].Text, StringComparison.CurrentCulture);
 		}
 	}

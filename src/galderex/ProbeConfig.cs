@@ -477,6 +477,7 @@ namespace GaldeRex
 			}
 			catch (IOException e)
 			{
+				probeForm.ResumeLayout();
 				MessageBox.Show("While reading the configuration file, the following exception was thrown:\r\n\r\n" + e.Message, "IO Exception",
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}

@@ -478,14 +478,14 @@ namespace GaldeRex {
 			ManagementObjectCollection moscCPU = mosCPU.Get ();
 			string strCPUId = "";
 			foreach (ManagementObject moCPU in moscCPU) {
-				strCPUId = moCPU ["ProcessorID"].ToString ();
+				strCPUId = Convert.ToString (moCPU ["ProcessorID"]);
 			}
 			 
 			ManagementObjectSearcher MOBOs = new ManagementObjectSearcher ("SELECT * FROM Win32_BaseBoard");
 			ManagementObjectCollection MOBOcoll = MOBOs.Get ();
 			string strMOBOid = "";
 			foreach(ManagementObject moMOBO in MOBOcoll) {
-				strMOBOid = (string) moMOBO ["SerialNumber"];
+				strMOBOid = (string) moMOBO ["SerialNumber"] ?? "";
 			}
 			
 			CPUid = strCPUId;

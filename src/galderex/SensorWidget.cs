@@ -130,6 +130,7 @@ namespace GaldeRex
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
+            nameFont?.Dispose();
             nameFont = getNameFont();
             UpdateWidgetDimensions();
         }
@@ -326,6 +327,7 @@ namespace GaldeRex
         {
             Graphics gr = this.CreateGraphics();
             UpdateStringDimensions(gr);
+            gr.Dispose();
         }
 
         private void UpdateWidgetDimensions()
@@ -341,7 +343,8 @@ namespace GaldeRex
             nameY = gap;
 
             miniHeight = sizeName.Height;
-            miniWidth = miniHeight * gr.DpiY / gr.DpiX;
+            miniWidth = miniHeight * gr.DpiX / gr.DpiY;
+            gr.Dispose();
 
             // reposition/Resize?
             if (autoSizeWandH)
@@ -518,6 +521,7 @@ namespace GaldeRex
             {
                 components.Dispose();
             }
+            if (disposing) nameFont?.Dispose();
             base.Dispose(disposing);
         }
 

@@ -54,10 +54,10 @@ namespace GaldeRex
 
 		void UpdateBrushes()
 		{
-			if (nameFontBrush.Color != nameFontColor) nameFontBrush = new SolidBrush(nameFontColor);
-			if (valueFontBrush.Color != valueFontColor) valueFontBrush = new SolidBrush(valueFontColor);
-			if (nameBackBrush.Color != nameBackColor) nameBackBrush = new SolidBrush(nameBackColor);
-			if (valueBackBrush.Color != valueBackColor) valueBackBrush = new SolidBrush(valueBackColor);
+			if (nameFontBrush.Color != nameFontColor) nameFontBrush.Color = nameFontColor;
+			if (valueFontBrush.Color != valueFontColor) valueFontBrush.Color = valueFontColor;
+			if (nameBackBrush.Color != nameBackColor) nameBackBrush.Color = nameBackColor;
+			if (valueBackBrush.Color != valueBackColor) valueBackBrush.Color = valueBackColor;
 		}
 
 		public void CopyColors(SensorWidgetColorScheme swcs)

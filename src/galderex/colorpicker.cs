@@ -109,6 +109,7 @@ namespace GaldeRex
         {
             Graphics g = CreateGraphics();
             int newBoxWidth = Convert.ToInt32(Math.Ceiling(Math.Max(g.MeasureString("00.000", Font).Width, g.MeasureString("9999", Font).Width)));
+            g.Dispose();
             txtG.Left = txtB.Left = txtR.Left = txtR.Right - newBoxWidth;
             txtS.Left = txtL.Left = txtH.Left = txtH.Right - newBoxWidth;
             txtG.Width = txtB.Width = txtR.Width = newBoxWidth;
@@ -182,6 +183,7 @@ namespace GaldeRex
             Pen pen = new Pen(Color.Black, 3f);
             e.Graphics.DrawLine(pen, cursorLocHS.X - cursorHalfSize, cursorLocHS.Y, cursorLocHS.X + cursorHalfSize, cursorLocHS.Y);
             e.Graphics.DrawLine(pen, cursorLocHS.X, cursorLocHS.Y - cursorHalfSize, cursorLocHS.X, cursorLocHS.Y + cursorHalfSize);
+            pen.Dispose();
         }
 
         private void pictureBoxHS_MouseDown(object sender, MouseEventArgs e)
@@ -233,6 +235,8 @@ namespace GaldeRex
             pgb.CenterColor = HSLtoRGB(H, S, 0.5);
             pgb.CenterPoint = new Point(lumFillRect.Width / 2, lumFillRect.Height / 2);
             e.Graphics.FillRectangle(pgb, lumFillRect);
+            pgb.Dispose();
+            path.Dispose();
             e.Graphics.DrawRectangle(Pens.Black, lumFillRect);
 
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;

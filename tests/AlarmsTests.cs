@@ -254,6 +254,7 @@ namespace GaldeRex.Tests
 
 				// right-click on the widget opens the menu with Error Details for it
 				Ui.RightClick(sw, sw.Width / 2, sw.Height / 2);
+				Assert.Equal(sw.PointToScreen(new Point(sw.Width / 2, sw.Height / 2)), pf.ContextMenuStrip.Location);   // at the pointer
 				ToolStripMenuItem details = Ui.Field<ToolStripMenuItem>(pf, "errorDetailsToolStripMenuItem");
 				Assert.True(details.Visible);
 				Assert.Same(sw, details.Tag);

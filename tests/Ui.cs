@@ -100,10 +100,13 @@ namespace GaldeRex.Tests
 			Send(c, 0x0202, 0, toX, toY);	// WM_LBUTTONUP
 		}
 
+		// as mono does, the button-up goes to the control that took the capture at the button-down, in c's coordinates
 		public static void RightClick(Control c, int x, int y)
 		{
 			Send(c, 0x0204, 2, x, y);	// WM_RBUTTONDOWN
-			Send(c, 0x0205, 0, x, y);	// WM_RBUTTONUP
+			Control up = c;
+			for (Control a = c.Parent; a != null; a = a.Parent) if (a.Capture) up = a;
+			Send(up, 0x0205, 0, x, y);	// WM_RBUTTONUP
 		}
 
 		static void Send(Control c, int msg, int keys, int x, int y)

@@ -111,6 +111,7 @@ namespace GaldeRex
             const int HTTRANSPARENT = (-1);
             const int WM_NCHITTEST = 0x0084;
             const int WM_MOUSEMOVE = 0x0200;
+            const int WM_RBUTTONDOWN = 0x0204;
             const int WM_MBUTTONDBLCLK = 0x0209;
 
             if ((m.Msg == WM_NCHITTEST) && mousePassThrough)
@@ -122,6 +123,7 @@ namespace GaldeRex
                 m.HWnd = Parent.Handle;
                 m.LParam = (IntPtr)(((p.Y + Top) << 16) | ((p.X + Left) & 0xFFFF));
                 Parent.WindowTarget.OnMessage(ref m);
+                if (m.Msg == WM_RBUTTONDOWN) Parent.Capture = false;    // else mono hands the button-up to the window in this widget's coordinates
             }
             else
                 base.WndProc(ref m);

@@ -341,9 +341,9 @@ namespace GaldeRex
 			bw.Write(copyRtStr);
 			bw.Write(ioVersion);
 
-			probeForm.GetHardwareIds(out string b, out string c);
-			bw.Write(b);
-			bw.Write(c);
+			probeForm.GetHardwareIds(out string CPUid, out string MOBOid);
+			bw.Write(CPUid);
+			bw.Write(MOBOid);
 			
 			bw.Write((int)wLayout);
 			bw.Write(ColsRows);
@@ -400,9 +400,9 @@ namespace GaldeRex
 				int fileVersion = br.ReadInt32();
 				if (fileVersion > 200)
 				{
-					string b = br.ReadString();
-					string c = br.ReadString();
-					probeForm.CheckHardwareIds(b, c, "Configuration");
+					string readCpuId = br.ReadString();
+					string readMoboId = br.ReadString();
+					probeForm.CheckHardwareIds(readCpuId, readMoboId, "Configuration");
 				}
 
 				wLayout = (WidgetsLayoutType)br.ReadInt32();

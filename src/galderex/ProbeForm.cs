@@ -277,14 +277,14 @@ namespace GaldeRex {
 		}
 
 		private void selectSensorsToolStripMenuItem_Click (object sender, System.EventArgs e) {
-			var sscm = new SelectSensorsForm (galdeRexConfig.sensorsMonitored, ohmdt);
-			sscm.ShowDialog (this);
-			if (sscm.DialogResult == DialogResult.OK) {
-				ReconsileWidgets (sscm.ohmSensorsChecked);
+			var ssf = new SelectSensorsForm (galdeRexConfig.sensorsMonitored, ohmdt);
+			ssf.ShowDialog (this);
+			if (ssf.DialogResult == DialogResult.OK) {
+				ReconcileWidgets (ssf.ohmSensorsChecked);
 				PositionAndDisplayWidgets ();
 				galdeRexConfig.configIsDirty = true;
 			}
-			sscm.Dispose ();
+			ssf.Dispose ();
 			AssignAlarmEventsToWidgets ();
 		}
 
@@ -448,9 +448,9 @@ namespace GaldeRex {
 		private void configureToolStripMenuItem_Click (object sender, System.EventArgs e) {
 			using (MemoryStream ms = new MemoryStream ()) {
 				WriteSettingsToStream (ms);
-				var wsmf = new ConfigureSensorsForm (galdeRexConfig, PositionAndDisplayWidgets, ohmdt);
+				var csf = new ConfigureSensorsForm (galdeRexConfig, PositionAndDisplayWidgets, ohmdt);
 				bool dirty = galdeRexConfig.configIsDirty;
-				if (wsmf.ShowDialog (this) == DialogResult.OK)
+				if (csf.ShowDialog (this) == DialogResult.OK)
 					galdeRexConfig.configIsDirty = true;
 				else {
 					galdeRexConfig.configIsDirty = dirty;
@@ -458,7 +458,7 @@ namespace GaldeRex {
 					ReadSettingsFromStream (ms);
 					PositionAndDisplayWidgets ();
 				}
-				wsmf.Dispose ();
+				csf.Dispose ();
 				AssignAlarmEventsToWidgets ();
 			}
 		}
@@ -528,7 +528,7 @@ namespace GaldeRex {
 			}
 		}
 
-		private void ReconsileWidgets (ohmSensor[] sChecked) {
+		private void ReconcileWidgets (ohmSensor[] sChecked) {
 			this.SuspendLayout ();
 			
 			for (int cind = 0; cind < sChecked.Length; cind++) {
@@ -814,9 +814,9 @@ namespace GaldeRex {
 				return;
 			}
 
-			var abf = new AlarmLogForm (this, sender is SensorWidget ? sender as SensorWidget : null);
-			abf.ShowDialog (this);
-			abf.Dispose ();
+			var alf = new AlarmLogForm (this, sender as SensorWidget);
+			alf.ShowDialog (this);
+			alf.Dispose ();
 			AssignAlarmEventsToWidgets ();
 		}
 		

@@ -70,7 +70,6 @@ namespace GaldeRex
             txtInterval.Text = ohmdt.timer.Interval.ToString();
 
             // setup sound combo box
-            SoundType lastSound = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Last();
             foreach (var st in (SoundType[])Enum.GetValues(typeof(SoundType)))
                 cmboSound.Items.Add(st.ToString().Replace('_', ' '));
             cmboSound.SelectedIndex = (int)galdeRexConfig.soundType;
@@ -355,7 +354,7 @@ namespace GaldeRex
         {
             bool bErrIsHere = false;
             string tbValue = tb.Text.Trim();
-            if (tbValue == string.Empty || tbValue == "") return true;
+            if (tbValue == "") return true;
 
             float fValue = -1;
             try { fValue = Convert.ToSingle(tb.Text); }
@@ -393,8 +392,6 @@ namespace GaldeRex
         {
             if (iFrom == iTo) return;
 
-            int i = iTo;
-
             lvConfig.BeginUpdate();
             // remove the dragged item
             //
@@ -403,11 +400,11 @@ namespace GaldeRex
 
             // insert the dragged item at the index of the item on which it is dropped
             //
-            lvConfig.Items.Insert(i, item);
+            lvConfig.Items.Insert(iTo, item);
 
             // select the dragged item in its new location
             //
-            lvConfig.Items[i].Selected = true;
+            lvConfig.Items[iTo].Selected = true;
             lvConfig.EndUpdate();
 
             UpdateConfigAndReDisplaySensorWidgets();
@@ -711,7 +708,7 @@ namespace GaldeRex
             bool bHasError = false;
             string s = tb.Text.Trim();
             int i = 0;
-            if (s == string.Empty || s == "")
+            if (s == "")
             {
                 bHasError = true;
             }
@@ -756,7 +753,7 @@ namespace GaldeRex
 
             bool bHasError = false;
             string s = tb.Text.Trim();
-            if (s == string.Empty || s == "")
+            if (s == "")
             {
                 bHasError = true;
             }

@@ -318,12 +318,12 @@ namespace GaldeRex
                 if (charts[cSeries].ChartAreas[0].AxisX.Title != xUnits)
                 {
                     oldMinCount = 0;
-                    double low = charts[cSeries].ChartAreas[0].AxisX.Maximum / 60;
-                    double high = charts[cSeries].ChartAreas[0].AxisX.Minimum / 60;
+                    double high = charts[cSeries].ChartAreas[0].AxisX.Maximum / 60;
+                    double low = charts[cSeries].ChartAreas[0].AxisX.Minimum / 60;
                     double xInterval = 0;
-                    GetNiceRoundNumbers(ref high, ref low, ref xInterval);
-                    charts[cSeries].ChartAreas[0].AxisX.Maximum = low;
-                    charts[cSeries].ChartAreas[0].AxisX.Minimum = high;
+                    GetNiceRoundNumbers(ref low, ref high, ref xInterval);
+                    charts[cSeries].ChartAreas[0].AxisX.Maximum = high;
+                    charts[cSeries].ChartAreas[0].AxisX.Minimum = low;
                     charts[cSeries].ChartAreas[0].AxisX.Interval = xInterval;
                 }
 
@@ -454,7 +454,7 @@ namespace GaldeRex
             this.Focus();
         }
         //---------------------------------------------------------------------
-        // Mouse move while seeting up a zooming selection rectangle.
+        // Mouse move while setting up a zooming selection rectangle.
         private void chart_MouseMove(object sender, MouseEventArgs e)
         {
             if (zoomingNow)
@@ -466,7 +466,7 @@ namespace GaldeRex
             }
         }
         //---------------------------------------------------------------------
-        // Mouse up after seeting up a zooming selection rectangle.
+        // Mouse up after setting up a zooming selection rectangle.
         private void chart_MouseUp(object sender, MouseEventArgs e)
         {
             if (zoomingNow && e.Button == MouseButtons.Left)
@@ -558,11 +558,11 @@ namespace GaldeRex
                 if (!charts[0].Visible || charts[0].Dock == DockStyle.Fill)
                 {
                     expandToolStripMenuItem.Visible = false;
-                    viewAllToolStripMenuItem.Visible = (charts.Length > 1) ? true : false;
+                    viewAllToolStripMenuItem.Visible = charts.Length > 1;
                 }
                 else
                 {
-                    expandToolStripMenuItem.Visible = (charts.Length > 1) ? true : false;
+                    expandToolStripMenuItem.Visible = charts.Length > 1;
                     viewAllToolStripMenuItem.Visible = false;
                 }
             }

@@ -82,7 +82,7 @@ namespace GaldeRex
 
             DisplayName = sName;  // ohms may be NULL
 
-            miniControlPosition = galdeRexConfig == null ? MiniControlPosition.Bottom : (MiniControlPosition)galdeRexConfig.miniControlPosition;
+            miniControlPosition = galdeRexConfig == null ? MiniControlPosition.Bottom : galdeRexConfig.miniControlPosition;
 
             BackColor = Color.FromArgb(0, BackColor);
 
@@ -496,7 +496,7 @@ namespace GaldeRex
         private void colorSchemeByTypeToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            colorScheme = (SensorWidgetColorScheme)galdeRexConfig.sensorTypeColorSchemes[(int)this.sType];
+            colorScheme = galdeRexConfig.sensorTypeColorSchemes[(int)this.sType];
             Invalidate(); 
 
             // update general display form (WinForm) with widget's new color scheme.
